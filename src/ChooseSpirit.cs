@@ -122,8 +122,8 @@ public class ChooseSpirit : MonoBehaviour
                 int theSpiritIndex = this.GetTheSpiritIndex();
                 //设置个性化的精灵类
                 List<int> Skin = new List<int>();
-                // A new spirit starts with its slot index as type, an empty skin list and 0
-                // experience.
+                // A new spirit starts with its slot index as type, an empty list of visited maps
+                // and 0 experience.
                 string theSpiritInfo = JsonConvert.SerializeObject(new SpiritInfo(TheInputText, theSpiritIndex, Skin, 0));
                 //把创建好的精灵类送到内存中储存起来检索检索
                 //设置当前场景及坐标，普通传送坐标
