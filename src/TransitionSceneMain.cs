@@ -52,14 +52,19 @@ public class TransitionSceneMain : MonoBehaviour
 
         //主角
         CurrentPosition theCurrentPosition = JsonConvert.DeserializeObject<CurrentPosition>(PlayerPrefs.GetString(CurrentPositionString));
-        // thePlan sits 0.081 below the saved position. A poY of 1.0 puts it at 0.919.
-        thePlan.transform.position = new Vector3(theCurrentPosition.poX,theCurrentPosition.poY -0.081f,theCurrentPosition.poZ);
-        thePlayer.transform.localPosition = new Vector3(theCurrentPosition.poX,theCurrentPosition.poY,theCurrentPosition.poZ);
-        thePlayer.transform.localRotation = Quaternion.Euler(0f,theCurrentPosition.roY,0f);
-        //相机位置
-        theCamera.transform.localPosition = new Vector3(theCurrentPosition.poX,theCurrentPosition.poY,theCurrentPosition.poZ);
-        //视角定位
-        thePlayer.GetComponent<SPlayer>().SetCameraTargetX(theCurrentPosition.cameraY);
+        // On a fresh install no position is saved yet: the player is not placed, and the next
+        // scene still loads.
+        if (theCurrentPosition != null)
+        {
+            // thePlan sits 0.081 below the saved position. A poY of 1.0 puts it at 0.919.
+            thePlan.transform.position = new Vector3(theCurrentPosition.poX,theCurrentPosition.poY -0.081f,theCurrentPosition.poZ);
+            thePlayer.transform.localPosition = new Vector3(theCurrentPosition.poX,theCurrentPosition.poY,theCurrentPosition.poZ);
+            thePlayer.transform.localRotation = Quaternion.Euler(0f,theCurrentPosition.roY,0f);
+            //相机位置
+            theCamera.transform.localPosition = new Vector3(theCurrentPosition.poX,theCurrentPosition.poY,theCurrentPosition.poZ);
+            //视角定位
+            thePlayer.GetComponent<SPlayer>().SetCameraTargetX(theCurrentPosition.cameraY);
+        }
         
         StartCoroutine(LoadScene());
     }
