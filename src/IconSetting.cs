@@ -36,9 +36,17 @@ public class IconSetting : MonoBehaviour
         });
 
         Button_Setting_Help.onClick.AddListener(() =>{
-            // The saved string is JSON for ReturnCityPosition. The player is moved to poX, poY,
-            // poZ and the panel closes.
-            string strReturnCity = PlayerPrefs.GetString("ReturnCityPosition");
+            // The current spirit's return point, saved as ReturnCityPosition JSON under RP_Feather,
+            // RP_Snow or RP_Clover. The player is moved to poX, poY, poZ and the panel closes.
+            string RPString = "";
+            int Index = PlayerPrefs.GetInt("CurrentSpiritIndex");
+            if (Index == 0)
+                RPString = "RP_Feather";
+            else if (Index == 1)
+                RPString = "RP_Snow";
+            else if (Index == 2)
+                RPString = "RP_Clover";
+            string strReturnCity = PlayerPrefs.GetString(RPString);
             ReturnCityPosition tempRC = JsonUtility.FromJson<ReturnCityPosition>(strReturnCity);
             thePlayer.transform.position = new Vector3(tempRC.poX, tempRC.poY, tempRC.poZ);
             Panel_setting.SetActive(false);
