@@ -4,22 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Hides thePanel when close_btn is clicked.
-/// </summary>
-public class CloseLifeTreeTips : MonoBehaviour
-{
-    public Button close_btn;
-    public GameObject thePanel;
-    void Start()
-    {
-        close_btn.onClick.AddListener(delegate ()
-        {
-            thePanel.SetActive(false);
-        });
-
-    }
-}
-/// <summary>
 /// Cure point for the life tree. What the cure button does depends on the saved task value read on
 /// each click.
 /// </summary>
