@@ -35,7 +35,11 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            foreach (GameObject go in allObjects) go.destroyed = true;
+            foreach (GameObject go in allObjects)
+            {
+                go.destroyed = true;
+                foreach (Component c in go.components) c.destroyed = true;
+            }
             allObjects.Clear();
             destroyQueue.Clear();
             sceneBuilders.Clear();
