@@ -177,7 +177,7 @@ public static class Scenes
         foreach (FieldInfo field in typeof(T).GetFields())
         {
             string n = field.Name;
-            bool hidden = n.StartsWith("panel") || n.StartsWith("Panel") || n.StartsWith("Effect") || n == "FireWorks"
+            bool hidden = field.FieldType == typeof(GameObject) && (n.StartsWith("panel") || n.StartsWith("Panel") || n.StartsWith("Effect") || n == "FireWorks")
                 || n == "cureBtn" || n == "deliveryBtn" || n == "NPCBtn";
             if (hidden && field.GetValue(map) is UnityEngine.Object o)
                 (o is Component c ? c.gameObject : (GameObject)o).SetActive(false);
