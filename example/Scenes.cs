@@ -173,7 +173,7 @@ public static class Scenes
     {
         CurePlayerRig();
         T map = EngineHost.Fill(new GameObject(typeof(T).Name).AddComponent<T>());
-        Field<GameObject>(map, "theSound").AddComponent<AudioSource>();
+        (typeof(T).GetField("theSound")?.GetValue(map) as GameObject)?.AddComponent<AudioSource>();
         foreach (FieldInfo field in typeof(T).GetFields())
         {
             string n = field.Name;

@@ -51,7 +51,7 @@ public class CureTests : GameTest
 
     static bool Staff => CurePlayer.GetComponent<CurePlayer>().staffEffect.activeSelf;
 
-    static void AssertCured(dynamic map, string n, string saved)
+    static void AssertCured(dynamic map, string n)
     {
         Assert.True(Shown((GameObject)Scenes.Field<GameObject>(map, "On0" + n)));
         Assert.True(Shown((GameObject)Scenes.Field<GameObject>(map, "Effect0" + n)));
@@ -125,7 +125,7 @@ public class CureTests : GameTest
         Assert.Equal("1", PlayerPrefs.GetString("Cure_MapMess01"));
         Assert.False(Shown(map.Off01));
         Assert.True(Shown(map.Panel_First_Cure));
-        AssertCured(map, "1", "1");
+        AssertCured(map, "1");
         Click(map.Btn_First_Cure);
 
         AssertNpc(map, Find<CureNpc01>("CureNpc01"));
@@ -159,7 +159,7 @@ public class CureTests : GameTest
         Assert.True(Shown(map.cureBtn) && Staff);
         Click(map.cureBtn);
         Assert.Equal("3", PlayerPrefs.GetString("Cure_MapMess0" + n));
-        AssertCured(map, "3", "3");
+        AssertCured(map, "3");
         Leave(tree);
         Assert.Equal("0", (string)map.treeIndex);
 
@@ -168,5 +168,209 @@ public class CureTests : GameTest
         PlayerPrefs.SetString("Cure_MapMess0" + n, "135246");
         Enter(delivery);
         AssertTravelsTo(map, Maps + "Map0" + (n + 1) + "/Map0" + (n + 1), x, y, z, yaw);
+    }
+    static T Zone<T>(dynamic map, string buttonField, string button) where T : MonoBehaviour
+    {
+        var zone = new GameObject(typeof(T).Name).AddComponent<T>();
+        typeof(T).GetField(buttonField).SetValue(zone, Scenes.Field<Button>(map, button));
+        return zone;
+    }
+
+    [Fact]
+    public void J37_Map03IsOnlyAPortalToMap04()
+    {
+        dynamic map = OpenMap<CureMap03>(Maps + "Map03/Map03", 5);
+        AssertRefillsEvery(map, 5);
+        Assert.True(Staff);
+        AssertNpc(map, Zone<CureNpc03>(map, "btn_Npc", "NPCBtn"));
+        Enter(Zone<CureDeColl03>(map, "Btn_Delivery", "deliveryBtn"));
+        Click(map.deliveryBtn);
+        Assert.True(Shown(map.panel_delivery_Confirm));
+        Click(map.btn_cancel);
+        Click(map.deliveryBtn);
+        map.btn_OK.onClick.Invoke();
+        var cp = Json<CurrentPosition>("CP_Cure");
+        Assert.Equal((Maps + "Map04/Map04", -33.7f, 0.479f, 23.3f, 125f), (cp.scene, cp.poX, cp.poY, cp.poZ, cp.cameraY));
+        EngineHost.Run(3f);
+        Assert.Equal(Maps + "Map04/Map04", ActiveScene);
+    }
+
+    [Fact]
+    public void J38_Map04HealingLaysFlowerRoadsAndCheckpointsMoveTheStart()
+    {
+        dynamic map = OpenMap<CureMap04>(Maps + "Map04/Map04", 5);
+        Assert.True(Shown(map.Rails_02) && !Shown(map.FlowerRoad02));
+        var tree = Tree<CureColl04>(map, "2");
+        Enter(tree);
+        AssertRefillsEvery(map, 7);
+        Click(map.cureBtn);
+        Assert.True(Shown(map.FlowerRoad02));
+        Assert.False(Shown(map.Rails_02) || Shown(map.Off02));
+        AssertCured(map, "2");
+
+        var checkpoint = new GameObject("CureMap04CP").AddComponent<CureMap04CP>();
+        (checkpoint.poX, checkpoint.poY, checkpoint.poZ, checkpoint.roY, checkpoint.cameraY) = (10, 1, -5, 30, 60);
+        Enter(checkpoint);
+        var cp = Json<CurrentPosition>("CP_Cure");
+        Assert.Equal((Maps + "Map04/Map04", 10f, 1f, -5f, 30f, 60f), (cp.scene, cp.poX, cp.poY, cp.poZ, cp.roY, cp.cameraY));
+        Assert.Equal(10f, Json<ReturnCityPosition>("RP_Cure").poX);
+        Assert.Equal(1f, CurePlayer.transform.position.x);
+
+        AssertNpc(map, Zone<CureNpc04>(map, "btn_Npc", "NPCBtn"));
+        var delivery = Zone<CureDeColl04>(map, "Btn_Delivery", "deliveryBtn");
+        AssertDelivery(map, delivery, "1 / 6", false);
+        PlayerPrefs.SetString("Cure_MapMess04", "123456");
+        Load(Maps + "Map04/Map04");
+        map = Find<CureMap04>("CureMap04");
+        Assert.Equal(10f, CurePlayer.transform.position.x);
+        Assert.True(Shown(map.FlowerRoad05) && Shown(map.On06) && !Shown(map.Rails_01));
+        Enter(Zone<CureDeColl04>(map, "Btn_Delivery", "deliveryBtn"));
+        AssertTravelsTo(map, Maps + "Map05/Map05", 104.25f, 0.1f, -55.67f, 0f);
+    }
+
+    [Fact]
+    public void J39_Map05CountsATreeOnlyOnce()
+    {
+        dynamic map = OpenMap<CureMap05>(Maps + "Map05/Map05", 6);
+        var tree = Tree<CureColl05>(map, "4");
+        Enter(tree);
+        Click(map.cureBtn);
+        AssertCured(map, "4");
+        PlayerPrefs.SetFloat("CureEnergy", 5);
+        Load(Maps + "Map05/Map05");
+        map = Find<CureMap05>("CureMap05");
+        tree = Tree<CureColl05>(map, "4");
+        Assert.True(Shown(map.On04) && !Shown(map.Off04));
+        Enter(tree);
+        AssertRefillsEvery(map, 5);
+        Click(map.cureBtn);
+        Assert.Equal("4", PlayerPrefs.GetString("Cure_MapMess05"));
+
+        AssertNpc(map, Zone<CureNpc05>(map, "btn_Npc", "NPCBtn"));
+        var delivery = Zone<CureDeColl05>(map, "Btn_Delivery", "deliveryBtn");
+        AssertDelivery(map, delivery, "1 / 6", false);
+        PlayerPrefs.SetString("Cure_MapMess05", "412356");
+        Enter(delivery);
+        AssertTravelsTo(map, Maps + "Map06/Map06", -11.5f, 0.1f, -20f, 28f);
+    }
+
+    [Fact]
+    public void J40_Map06RefillsOnlyInTheHouseAndKeepsTheLatestStage()
+    {
+        dynamic map = OpenMap<CureMap06>(Maps + "Map06/Map06", 5);
+        Assert.True(Shown(map.On00) && !Shown(map.On01));
+        EngineHost.Run(6f);
+        Assert.Equal(5f, Energy);
+        var house = new GameObject("Cure06HColl").AddComponent<Cure06HColl>();
+        house.sceneMess = ((Component)map).gameObject;
+        Enter(house);
+        AssertRefillsEvery(map, 5);
+        Leave(house);
+
+        var tree = Tree<CureColl06>(map, "2");
+        Enter(tree);
+        Click(map.cureBtn);
+        Assert.Equal("2", PlayerPrefs.GetString("Cure_MapMess06"));
+        Assert.True(Shown(map.On02) && Shown(map.Effect01));
+        Assert.False(Shown(map.On00) || Shown(map.On01));
+        Assert.Equal(0f, Energy);
+
+        AssertNpc(map, Zone<CureNpc06>(map, "btn_Npc", "NPCBtn"));
+        var delivery = Zone<CureDeColl06>(map, "Btn_Delivery", "deliveryBtn");
+        AssertDelivery(map, delivery, "2 / 4", false);
+        PlayerPrefs.SetString("Cure_MapMess06", "4");
+        Load(Maps + "Map06/Map06");
+        map = Find<CureMap06>("CureMap06");
+        Assert.True(Shown(map.On04) && !Shown(map.On02));
+        delivery = Zone<CureDeColl06>(map, "Btn_Delivery", "deliveryBtn");
+        AssertDelivery(map, delivery, "4 / 4", true);
+        Enter(delivery);
+        AssertTravelsTo(map, Maps + "Map07/Map07", 9.8f, 0.5f, -25.66f, 90f);
+    }
+
+    [Fact]
+    public void J42_Map08CollectsTheTimePiecesAndTheFoxThenShowsTheFireworks()
+    {
+        CureMap08 map = OpenMap<CureMap08>(Maps + "Map08/Map08", 0);
+        AssertRefillsEvery(map, 8);
+        Assert.True(Shown(map.Time03) && Shown(map.fox_Coll_01) && !Shown(map.fox_Coll_02));
+        var piece = new GameObject("Time03").AddComponent<CureColl08>();
+        (piece.timeIndex, piece.sceneMessage) = ("3", map.gameObject);
+        Enter(piece);
+        Enter(piece);
+        Assert.Equal("3", PlayerPrefs.GetString("Cure_MapMess08"));
+        Assert.True(map.theSound.GetComponent<AudioSource>().isPlaying);
+        Assert.False(Shown(piece));
+
+        var npc = new GameObject("Npc2").AddComponent<CureNpc08>();
+        (npc.npcBtn, npc.sceneMess, npc.npcIndex) = (map.NPCBtn, map.gameObject, "2");
+        Enter(npc);
+        Click(map.NPCBtn);
+        Assert.True(Shown(map.panel_NPC_02) && !Shown(map.panel_NPC_01));
+        Click(map.NPC_Close_02);
+        Leave(npc);
+        Assert.Equal("0", map.npcIndex);
+        Assert.False(Shown(map.NPCBtn) || Shown(map.panel_NPC_02));
+
+        var fox = new GameObject("Fox").AddComponent<CureNpc08>();
+        (fox.npcBtn, fox.sceneMess, fox.npcIndex) = (map.NPCBtn, map.gameObject, "41");
+        Enter(fox);
+        Click(map.NPCBtn);
+        Assert.Equal("36", PlayerPrefs.GetString("Cure_MapMess08"));
+        Assert.True(Shown(map.panel_NPC_041) && Shown(map.fox_Coll_02) && !Shown(map.fox_Coll_01));
+
+        var delivery = Zone<CureDeColl08>(map, "Btn_Delivery", "deliveryBtn");
+        AssertDelivery(map, delivery, "2 / 6", false);
+        PlayerPrefs.SetString("Cure_MapMess08", "361245");
+        Load(Maps + "Map08/Map08");
+        map = Find<CureMap08>("CureMap08");
+        Assert.False(Shown(map.Time01) || Shown(map.Time05) || Shown(map.fox_Coll_01));
+        Enter(Zone<CureDeColl08>(map, "Btn_Delivery", "deliveryBtn"));
+        Click(map.deliveryBtn);
+        Click(map.btn_enabel);
+        Assert.True(Shown(map.FireWorks));
+        Assert.False(Shown(map.panel_delivery));
+    }
+
+    [Fact]
+    public void J43_CureSettingsKeepTheQualityReloadRestartAndExit()
+    {
+        PlayerPrefs.SetInt("CureQuality", 3);
+        PlayerPrefs.SetFloat("CureEnergy", 2);
+        PlayerPrefs.SetString("Cure_MapMess01", "12");
+        PlayerPrefs.SetString("Cure_First", "haha");
+        PlayerPrefs.SetString("CP_Cure", JsonConvert.SerializeObject(new CurrentPosition(Maps + "Map05/Map05", 1, 2, 3, 0, 0)));
+        CureSetting setting = null;
+        Open("Test/CureMap", () => setting = Scenes.CureSettings());
+        Assert.Equal(3, QualitySettings.GetQualityLevel());
+        Assert.True(setting.Toggle_Mid.isOn && !setting.Toggle_Low.isOn && !setting.Toggle_Hight.isOn);
+        Click(setting.Button_Setting);
+        setting.Toggle_Mid.isOn = false;
+        setting.Toggle_Low.isOn = true;
+        Assert.Equal((2, 2), (QualitySettings.GetQualityLevel(), PlayerPrefs.GetInt("CureQuality")));
+        Click(setting.Button_Setting_Exit);
+        Assert.True(Application.quitRequested);
+
+        Click(setting.Button_Setting_Help);
+        Assert.Equal(Maps + "Map05/Map05", PlayerPrefs.GetString("NextScenesName"));
+        EngineHost.Run(3f);
+        Assert.Equal(Maps + "Map05/Map05", ActiveScene);
+
+        Open("Test/CureMap", () => setting = Scenes.CureSettings());
+        Assert.True(setting.Toggle_Low.isOn);
+        Click(setting.Button_Setting);
+        Click(setting.Button_Setting_Restart);
+        Assert.True(Shown(setting.Panel_Restart) && !Shown(setting.Panel_setting));
+        Click(setting.Restart_Cancel);
+        Click(setting.Button_Setting);
+        Click(setting.Button_Setting_Restart);
+        Click(setting.Restart_OK);
+        Assert.Equal("1", PlayerPrefs.GetString("Cure_Restart"));
+        EngineHost.Run(3f);
+        Assert.Equal(Scenes.CureMap01, ActiveScene);
+        Assert.False(PlayerPrefs.HasKey("Cure_Restart"));
+        Assert.Equal((2, 6f, ""), (PlayerPrefs.GetInt("CureQuality"), Energy, PlayerPrefs.GetString("Cure_MapMess01")));
+        Assert.Equal(Scenes.CureMap01, Json<CurrentPosition>("CP_Cure").scene);
+        Assert.True(Shown(Find<CureMap01>("CureMap01").Panel_First));
     }
 }
