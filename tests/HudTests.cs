@@ -142,6 +142,25 @@ public class HudTests : GameTest
 
     static GameObject SkinItem(string name, int id) => Item<SkinItemClick>(name, c => (c.skinName, c.itemIndex) = (name, id));
 
+    /// <summary>The skin icon and its closed panel, sharing the slot parents, with the skins holder.</summary>
+    static IconSkin SkinPanel()
+    {
+        var skins = new GameObject("IconSkin").AddComponent<IconSkin>();
+        skins.panel_Skin = new GameObject("panel_Skin") { tag = "PanelSkin" };
+        (skins.Skin_JQRM, skins.Skin_Cure) = (SkinItem("Skin_JQRM", 1), SkinItem("Skin_Cure", 2));
+        EngineHost.Fill(skins);
+        var panel = skins.panel_Skin.AddComponent<PanelSkin>();
+        (panel.skinOn01PrefabParent, panel.skinOn02PrefabParent, panel.skinOn03PrefabParent, panel.skinOffPrefabParent) =
+            (skins.skinOn01PrefabParent, skins.skinOn02PrefabParent, skins.skinOn03PrefabParent, skins.skinOffPrefabParent);
+        panel.Icon_Skin = Scenes.SkinHolder;
+        EngineHost.Fill(panel);
+        panel.skinIamge.AddComponent<Image>();
+        panel.nullImage.AddComponent<Image>();
+        panel.panel_Skin_Tips.SetActive(false);
+        skins.panel_Skin.SetActive(false);
+        return skins;
+    }
+
     [Fact]
     public void J13_SkinsArePutOnIntoTheFirstFreeSlotAndTakenOffBackToTheSpares()
     {
@@ -152,19 +171,7 @@ public class HudTests : GameTest
         TaskRain02 range = null;
         Open("Test/Rain02", () =>
         {
-            skins = new GameObject("IconSkin").AddComponent<IconSkin>();
-            skins.panel_Skin = new GameObject("panel_Skin") { tag = "PanelSkin" };
-            (skins.Skin_JQRM, skins.Skin_Cure) = (SkinItem("Skin_JQRM", 1), SkinItem("Skin_Cure", 2));
-            EngineHost.Fill(skins);
-            var panel = skins.panel_Skin.AddComponent<PanelSkin>();
-            (panel.skinOn01PrefabParent, panel.skinOn02PrefabParent, panel.skinOn03PrefabParent, panel.skinOffPrefabParent) =
-                (skins.skinOn01PrefabParent, skins.skinOn02PrefabParent, skins.skinOn03PrefabParent, skins.skinOffPrefabParent);
-            panel.Icon_Skin = Scenes.SkinHolder;
-            EngineHost.Fill(panel);
-            panel.skinIamge.AddComponent<Image>();
-            panel.nullImage.AddComponent<Image>();
-            panel.panel_Skin_Tips.SetActive(false);
-            skins.panel_Skin.SetActive(false);
+            skins = SkinPanel();
             range = EngineHost.Fill(new GameObject("SkinRangeRain02") { tag = "SkinRangeRain02" }.AddComponent<TaskRain02>());
         });
         GameObject.FindWithTag("AllGScript").GetComponent<SAllGScript>().SetCureRange("rain02");
@@ -199,22 +206,9 @@ public class HudTests : GameTest
         SaveSpirit(0);
         PlayerPrefs.SetString("S_Skin_Feather_Off", "[1]");
         foreach (string slot in new[] { "01", "02", "03" }) PlayerPrefs.SetInt("S_Skin_Feather_On_" + slot, 2);
-        PanelSkin panel = null;
         IconSkin skins = null;
-        Open("Test/Map", () =>
-        {
-            skins = new GameObject("IconSkin").AddComponent<IconSkin>();
-            skins.panel_Skin = new GameObject("panel_Skin") { tag = "PanelSkin" };
-            (skins.Skin_JQRM, skins.Skin_Cure) = (SkinItem("Skin_JQRM", 1), SkinItem("Skin_Cure", 2));
-            EngineHost.Fill(skins);
-            panel = skins.panel_Skin.AddComponent<PanelSkin>();
-            panel.skinOffPrefabParent = skins.skinOffPrefabParent;
-            panel.Icon_Skin = Scenes.SkinHolder;
-            EngineHost.Fill(panel);
-            panel.skinIamge.AddComponent<Image>();
-            panel.nullImage.AddComponent<Image>();
-            panel.panel_Skin_Tips.SetActive(false);
-        });
+        Open("Test/Map", () => skins = SkinPanel());
+        PanelSkin panel = skins.panel_Skin.GetComponent<PanelSkin>();
         Click(skins.iconSkin);
         Assert.Equal(3, new[] { skins.skinOn01PrefabParent, skins.skinOn02PrefabParent, skins.skinOn03PrefabParent }.Count(p => p.transform.Cast<Transform>().Any()));
         Click(panel.theButton);
