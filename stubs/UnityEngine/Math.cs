@@ -61,7 +61,7 @@ namespace UnityEngine
 
         N.Quaternion ToNumerics() => new N.Quaternion(x, y, z, w);
 
-        public static Quaternion identity => new Quaternion(N.Quaternion.Identity);
+        internal static Quaternion identity => new Quaternion(N.Quaternion.Identity);
 
         /// <summary>Unity's order: z first, then x, then y.</summary>
         public static Quaternion Euler(float x, float y, float z)
