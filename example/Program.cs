@@ -20,17 +20,21 @@ while (!Application.quitRequested && (line = Console.ReadLine()) != null)
     if (words.Length < 2) continue;
     try
     {
-        GameObject target = Find(words[1]);
-        switch (words[0])
+        if (words[0] == "wait")
+            EngineHost.Run(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture));
+        else
         {
-            case "click": target.GetComponent<Button>().onClick.Invoke(); break;
-            case "type": target.GetComponent<Text>().text = words.Length > 2 ? words[2] : ""; break;
-            case "enter": target.SendMessage("OnTriggerEnter", GameObject.FindWithTag("Player").GetComponent<Collider>()); break;
-            case "leave": target.SendMessage("OnTriggerExit", GameObject.FindWithTag("Player").GetComponent<Collider>()); break;
-            case "wait": EngineHost.Run(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture)); break;
-            default: Console.WriteLine("unknown command: " + words[0]); continue;
+            GameObject target = Find(words[1]);
+            switch (words[0])
+            {
+                case "click": target.GetComponent<Button>().onClick.Invoke(); break;
+                case "type": target.GetComponent<Text>().text = words.Length > 2 ? words[2] : ""; break;
+                case "enter": target.SendMessage("OnTriggerEnter", GameObject.FindWithTag("Player").GetComponent<Collider>()); break;
+                case "leave": target.SendMessage("OnTriggerExit", GameObject.FindWithTag("Player").GetComponent<Collider>()); break;
+                default: Console.WriteLine("unknown command: " + words[0]); continue;
+            }
+            EngineHost.Frame();
         }
-        if (words[0] != "wait") EngineHost.Frame();
     }
     catch (Exception e)
     {
@@ -41,7 +45,6 @@ while (!Application.quitRequested && (line = Console.ReadLine()) != null)
 
 static GameObject Find(string name)
 {
-    if (float.TryParse(name, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out _)) return null;
     return EngineHost.SceneObjects().FirstOrDefault(g => g.activeInHierarchy && g.name == name)
         ?? throw new ArgumentException("no active object named " + name);
 }

@@ -51,7 +51,7 @@ namespace UnityEngine
                 if (!isObject && !typeof(Component).IsAssignableFrom(field.FieldType)) continue;
                 var go = new GameObject(field.Name);
                 if (parent != null) go.transform.SetParent(parent, false);
-                field.SetValue(component, isObject ? go : field.FieldType == typeof(Transform) ? go.transform : go.AddComponent(field.FieldType));
+                field.SetValue(component, isObject ? go : go.AddComponent(field.FieldType));
             }
             return component;
         }
