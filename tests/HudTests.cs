@@ -143,7 +143,7 @@ public class HudTests : GameTest
     static GameObject SkinItem(string name, int id) => Item<SkinItemClick>(name, c => (c.skinName, c.itemIndex) = (name, id));
 
     /// <summary>The skin icon and its closed panel, sharing the slot parents, with the skins holder.</summary>
-    static IconSkin SkinPanel()
+    internal static IconSkin SkinPanel()
     {
         var skins = new GameObject("IconSkin").AddComponent<IconSkin>();
         skins.panel_Skin = new GameObject("panel_Skin") { tag = "PanelSkin" };

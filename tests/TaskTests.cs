@@ -142,6 +142,47 @@ public class TaskTests : GameTest
     }
 
     [Fact]
+    public void J44_TheCureSkinWornInTheBirdsRangeHealsTheBird()
+    {
+        PlayerPrefs.SetString("S_Skin_Feather_Off", "[2]");
+        IconSkin skins = null;
+        TaskRain02 task = null;
+        RainBirdCure02 range = null;
+        Action build = () =>
+        {
+            skins = HudTests.SkinPanel();
+            task = Script<TaskRain02>("SkinRangeRain02");
+            task.gameObject.tag = "SkinRangeRain02";
+            task.btn_Cure.gameObject.SetActive(false);
+            range = task.Cure_Range.AddComponent<RainBirdCure02>();
+            (range.btn_Cure, range.Bird_Dark, range.Bird_Normal, range.Wind_Final, range.TaskText) =
+                (task.btn_Cure, task.Bird_Dark, task.Bird_Normal, task.Wind_Final, task.Task01Text);
+            EngineHost.Fill(range).theSound.AddComponent<AudioSource>();
+            range.cure_Effect.SetActive(false);
+        };
+        Open("Test/Rain02", build);
+        Enter(range);
+        Assert.False(Shown(task.btn_Cure));
+
+        Click(skins.iconSkin);
+        Click(skins.panel_Skin.GetComponent<PanelSkin>().theButton);
+        Assert.True(Shown(task.btn_Cure));
+        Leave(range);
+        Assert.False(Shown(task.btn_Cure));
+
+        Enter(range);
+        Click(task.btn_Cure);
+        Assert.True(Shown(task.Bird_Normal) && Shown(task.Wind_Final) && range.theSound.GetComponent<AudioSource>().isPlaying);
+        Assert.False(Shown(task.Bird_Dark) || Shown(task.btn_Cure));
+        Assert.Equal(1, PlayerPrefs.GetInt("Task_Feather_R02_01"));
+        EngineHost.Run(2.1f);
+        Assert.False(Shown(range.cure_Effect) || Shown(task.Cure_Range));
+
+        Open("Test/Rain02", build);
+        Assert.Equal("任务进度：已完成", task.Task01Text.text);
+    }
+
+    [Fact]
     public void J24_ThreeRainPiecesSummonShenLuWhoGivesTheCureSkin()
     {
         PlayerPrefs.SetString("S_Bag_Feather", "[[21,2],[11,1]]");
