@@ -77,10 +77,11 @@ public class RainBirdCure02 : MonoBehaviour
             GameObject.FindWithTag("AllGScript").GetComponent<SAllGScript>().SetCureRange("rain02");
 
             // A skin counts only when its saved value is exactly 2. A missing key counts as off.
+            string spirit = CurrentSpirit();
             bool isShow = false;
             foreach (string slot in new List<string> { "01", "02", "03" })
             {
-                if(PlayerPrefs.GetInt("S_Skin_" + CurrentSpirit() + "_On_" + slot) == 2)
+                if(PlayerPrefs.GetInt("S_Skin_" + spirit + "_On_" + slot) == 2)
                 {
                     isShow = true;
                 }
