@@ -332,12 +332,15 @@ public class CureMap08 : MonoBehaviour
             }
             else if (npcIndex == "41")
             {
-                // NPC "41" opens its panel and records the fox step as digit 6 in the same
+                // NPC "41" opens its panel and records the fox step once as digit 6 in the same
                 // progress string.
                 panel_NPC_041.SetActive(true);
 
                 string tempMessage02 = PlayerPrefs.GetString("Cure_MapMess08");
-                tempMessage02 += "6";
+                if (tempMessage02.IndexOf("6") == -1)
+                {
+                    tempMessage02 += "6";
+                }
                 PlayerPrefs.SetString("Cure_MapMess08", tempMessage02);
 
                 theSound.GetComponent<AudioSource>().Play();

@@ -316,6 +316,8 @@ public class CureTests : GameTest
         (fox.npcBtn, fox.sceneMess, fox.npcIndex) = (map.NPCBtn, map.gameObject, "41");
         Enter(fox);
         Click(map.NPCBtn);
+        Click(map.NPC_Close_041);
+        Click(map.NPCBtn);
         Assert.Equal("36", PlayerPrefs.GetString("Cure_MapMess08"));
         Assert.True(Shown(map.panel_NPC_041) && Shown(map.fox_Coll_02) && !Shown(map.fox_Coll_01));
 
