@@ -102,8 +102,9 @@ public class TaskStar02 : MonoBehaviour {
             else if (currentSpiritIndex == 2) {
                 BagString = "S_Bag_Clover";
             }
-            // Same [id, count] format as elsewhere. Id 12 is the item this task uses up.
-            List<int[]> BagArray = JsonConvert.DeserializeObject<List<int[]>>(PlayerPrefs.GetString(BagString));
+            // Same [id, count] format as elsewhere. Id 12 is the item this task uses up. No saved
+            // bag reads as an empty one, as in FindTime.
+            List<int[]> BagArray = JsonConvert.DeserializeObject<List<int[]>>(PlayerPrefs.GetString(BagString)) ?? new List<int[]>();
             for (int i = 0; i < BagArray.Count; i++) {
                 if (BagArray[i][0] == 12) {
                     BagArray.Remove(BagArray[i]);
