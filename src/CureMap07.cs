@@ -314,44 +314,44 @@ public class CureMap07 : MonoBehaviour
                 if (treeIndex == "1")
                 {
                     Effect01.SetActive(true);
-                    // jj turns the effect off after 2 s; it runs on this component, so it stops if
-                    // the scene is left first.
-                    StartCoroutine(jj(Effect01));
+                    // HideCureEffect turns the effect off after 2 s; it runs on this component, so it
+                    // stops if the scene is left first.
+                    StartCoroutine(HideCureEffect(Effect01));
                     Off01.SetActive(false);
                     On01.SetActive(true);
                 }
                 else if (treeIndex == "2")
                 {
                     Effect02.SetActive(true);
-                    StartCoroutine(jj(Effect02));
+                    StartCoroutine(HideCureEffect(Effect02));
                     Off02.SetActive(false);
                     On02.SetActive(true);
                 }
                 else if (treeIndex == "3")
                 {
                     Effect03.SetActive(true);
-                    StartCoroutine(jj(Effect03));
+                    StartCoroutine(HideCureEffect(Effect03));
                     Off03.SetActive(false);
                     On03.SetActive(true);
                 }
                 else if (treeIndex == "4")
                 {
                     Effect04.SetActive(true);
-                    StartCoroutine(jj(Effect04));
+                    StartCoroutine(HideCureEffect(Effect04));
                     Off04.SetActive(false);
                     On04.SetActive(true);
                 }
                 else if (treeIndex == "5")
                 {
                     Effect05.SetActive(true);
-                    StartCoroutine(jj(Effect05));
+                    StartCoroutine(HideCureEffect(Effect05));
                     Off05.SetActive(false);
                     On05.SetActive(true);
                 }
                 else if (treeIndex == "6")
                 {
                     Effect06.SetActive(true);
-                    StartCoroutine(jj(Effect06));
+                    StartCoroutine(HideCureEffect(Effect06));
                     Off06.SetActive(false);
                     On06.SetActive(true);
                 }
@@ -472,7 +472,7 @@ public class CureMap07 : MonoBehaviour
     /// <summary>
     /// Turns the given effect off 2 s after it was shown.
     /// </summary>
-    static IEnumerator jj(GameObject cure_Effect)
+    static IEnumerator HideCureEffect(GameObject cure_Effect)
     {
 
         yield return new WaitForSeconds(2f);

@@ -58,11 +58,11 @@ public class CurePlayer : MonoBehaviour
 
                 // Angle from joystick up, clockwise: right gives 90, down 180, left -90, which
                 // becomes 270.
-                float aaa = Mathf.Atan2(tempMoveJoystickHorizontal, tempMoveJoystickVertical) * Mathf.Rad2Deg;
-                aaa = aaa < 0 ? 360 + aaa : aaa;
+                float moveAngle = Mathf.Atan2(tempMoveJoystickHorizontal, tempMoveJoystickVertical) * Mathf.Rad2Deg;
+                moveAngle = moveAngle < 0 ? 360 + moveAngle : moveAngle;
 
                 // Added to the camera yaw, so pushing up walks away from the camera.
-                playerCC.transform.eulerAngles = new Vector3(0, cameraTransform.eulerAngles.y + aaa, 0);
+                playerCC.transform.eulerAngles = new Vector3(0, cameraTransform.eulerAngles.y + moveAngle, 0);
 
                 // Joystick distance scales speed, so a half push moves at half speed.
                 moveDirection = transform.forward * distance * speed * Time.deltaTime;

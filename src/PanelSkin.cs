@@ -72,7 +72,7 @@ public class PanelSkin : MonoBehaviour
             // Read before anything changes. SkinFlag 1 means worn and 0 spare, and onIndex is the
             // slot a worn item sits in.
             int SkinFlag = currentItem.GetComponent<SkinItemClick>().GetSkinFlag();
-            int onIndex = currentItem.GetComponent<SkinItemClick>().GetOnIndexg();
+            int onIndex = currentItem.GetComponent<SkinItemClick>().GetOnIndex();
 
             ClearSkinDetail();
 

@@ -30,7 +30,7 @@ public class SkinItemClick : MonoBehaviour
         OnIndex = index;
     }
 
-    public int GetOnIndexg()
+    public int GetOnIndex()
     {
         return OnIndex;
     }

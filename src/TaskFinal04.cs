@@ -55,11 +55,11 @@ public class TaskFinal04 : MonoBehaviour
     /// <summary>
     /// Sets Attack back to 0 after 0.2 s, so each attack is a short pulse of the parameter.
     /// </summary>
-    IEnumerator Fox_Animation_01(){
+    IEnumerator Stop_Animation_01(){
         yield return new WaitForSeconds(0.2f);
         Animator_01.SetInteger("Attack", 0);
     }
-    IEnumerator Fox_Animation_02(){
+    IEnumerator Stop_Animation_02(){
         yield return new WaitForSeconds(0.2f);
         Animator_02.SetInteger("Attack", 0);
     }
@@ -88,14 +88,14 @@ public class TaskFinal04 : MonoBehaviour
         Animator_03 = Partner_03.GetComponent<Animator>();
         Animator_04 = Partner_04.GetComponent<Animator>();
         Animator_01.SetInteger("Attack", 1);
-        StartCoroutine(Fox_Animation_01()); 
+        StartCoroutine(Stop_Animation_01()); 
         Fox_Hu_Dun.SetActive(true); 
     }
     IEnumerator AttackStart(){
         yield return new WaitForSeconds(4f);
         Fox_Hu_Dun.SetActive(false);
         Animator_02.SetInteger("Attack", 1);
-        StartCoroutine(Fox_Animation_02()); 
+        StartCoroutine(Stop_Animation_02()); 
         Attack_Effect_Bai_Defense.SetActive(true);
         Attack_Effect_Bai.SetActive(true);
     }
