@@ -10,7 +10,7 @@ public class BaiRun : MonoBehaviour
     private CharacterController playerCC;
     private Animator animator;
     private Vector3 moveDirection = Vector3.zero;
-    private bool flag;
+    private bool running;
 
     void Start()
     {
@@ -19,11 +19,11 @@ public class BaiRun : MonoBehaviour
         playerCC = GetComponent<CharacterController>();
     }
     /// <summary>
-    /// Moves forward only while flag is set. Run2Love sets it and BaiStop clears it.
+    /// Moves forward only while running is set. Run2Love sets it and BaiStop clears it.
     /// </summary>
     void Update()
     {
-        if (flag)
+        if (running)
         {
            
             moveDirection = transform.forward * speed * Time.deltaTime; 
@@ -38,17 +38,17 @@ public class BaiRun : MonoBehaviour
     {
         transform.LookAt(love_point.transform);
         animator.SetInteger("Run", 1);
-        flag = true;
+        running = true;
     }
 
     public void BaiStop()
     {
         animator.SetInteger("Run", 0);
-        flag = false;
-        Vector3 vector3 = transform.position;
+        running = false;
+        Vector3 position = transform.position;
         // On stop the height is forced to 2.537, whatever the controller reached.
-        vector3.y = 2.537f;
-        transform.position = vector3;
+        position.y = 2.537f;
+        transform.position = position;
 
     }
 }

@@ -80,8 +80,8 @@ public class ChooseSpirit : MonoBehaviour
         //再创建一个名为snow的精灵
         if (PlayerPrefs.HasKey("S_Info_Snow"))
         {
-            SpiritInfo spiritInfo_Feather = JsonConvert.DeserializeObject<SpiritInfo>(PlayerPrefs.GetString("S_Info_Snow"));
-            this.Name_Snow.text = spiritInfo_Feather.SpiritName;
+            SpiritInfo spiritInfo_Snow = JsonConvert.DeserializeObject<SpiritInfo>(PlayerPrefs.GetString("S_Info_Snow"));
+            this.Name_Snow.text = spiritInfo_Snow.SpiritName;
             this.Button_New_Snow.gameObject.SetActive(false);
             this.Button_Old_Snow.gameObject.SetActive(true);
         }
@@ -121,10 +121,10 @@ public class ChooseSpirit : MonoBehaviour
                 //先拿到选中的精灵的序号
                 int theSpiritIndex = this.GetTheSpiritIndex();
                 //设置个性化的精灵类
-                List<int> Skin = new List<int>();
+                List<int> SpiritMaps = new List<int>();
                 // A new spirit starts with its slot index as type, an empty list of visited maps
                 // and 0 experience.
-                string theSpiritInfo = JsonConvert.SerializeObject(new SpiritInfo(TheInputText, theSpiritIndex, Skin, 0));
+                string theSpiritInfo = JsonConvert.SerializeObject(new SpiritInfo(TheInputText, theSpiritIndex, SpiritMaps, 0));
                 //把创建好的精灵类送到内存中储存起来检索检索
                 //设置当前场景及坐标，普通传送坐标
 
@@ -223,8 +223,8 @@ public class ChooseSpirit : MonoBehaviour
 
         this.Button_Old_Snow.onClick.AddListener(delegate ()
         {
-            SpiritInfo spiritInfo_Feather = JsonConvert.DeserializeObject<SpiritInfo>(PlayerPrefs.GetString("S_Info_Snow"));
-            Player.GetComponent<SetPlayerPrefab>().SetSpiritMain(spiritInfo_Feather.SpiritType, spiritInfo_Feather.SpiritExp);
+            SpiritInfo spiritInfo_Snow = JsonConvert.DeserializeObject<SpiritInfo>(PlayerPrefs.GetString("S_Info_Snow"));
+            Player.GetComponent<SetPlayerPrefab>().SetSpiritMain(spiritInfo_Snow.SpiritType, spiritInfo_Snow.SpiritExp);
 
             //加载皮肤信息
             if (PlayerPrefs.HasKey("S_Skin_Snow_On_01"))
@@ -256,8 +256,8 @@ public class ChooseSpirit : MonoBehaviour
 
         this.Button_Old_Clover.onClick.AddListener(delegate ()
         {
-            SpiritInfo spiritInfo_Feather = JsonConvert.DeserializeObject<SpiritInfo>(PlayerPrefs.GetString("S_Info_Clover"));
-            Player.GetComponent<SetPlayerPrefab>().SetSpiritMain(spiritInfo_Feather.SpiritType, spiritInfo_Feather.SpiritExp);
+            SpiritInfo spiritInfo_Clover = JsonConvert.DeserializeObject<SpiritInfo>(PlayerPrefs.GetString("S_Info_Clover"));
+            Player.GetComponent<SetPlayerPrefab>().SetSpiritMain(spiritInfo_Clover.SpiritType, spiritInfo_Clover.SpiritExp);
             //加载皮肤信息
             if (PlayerPrefs.HasKey("S_Skin_Clover_On_01"))
             {

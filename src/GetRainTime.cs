@@ -92,8 +92,8 @@ public class GetRainTime : MonoBehaviour
         {
             // Bag entries are [itemId, count] pairs. For example, [[21,2]] after two pickups.
             List<int[]> abList = JsonConvert.DeserializeObject<List<int[]>>(PlayerPrefs.GetString(BagName));
-            int[] index = abList.Find(FindBagItem);
-            if (index == null)
+            int[] item = abList.Find(FindBagItem);
+            if (item == null)
             {
                 int[] temp = { 21, 1 };
 
@@ -104,7 +104,7 @@ public class GetRainTime : MonoBehaviour
             {
                 // Find returns the stored array itself, so incrementing it changes abList before
                 // it is serialized.
-                index[1]++;
+                item[1]++;
 
             }
             string abstring = JsonConvert.SerializeObject(abList);
@@ -148,7 +148,7 @@ public class GetRainTime : MonoBehaviour
     }
     public bool FindBagItem(int[] Item)
     {
-        if (Item[0] == (21))
+        if (Item[0] == 21)
             return true;
         return false;
     }

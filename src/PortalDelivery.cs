@@ -78,8 +78,6 @@ public class PortalDelivery : MonoBehaviour
         // Both maps share the arrival point (5.7, 3.162, 5.5), rotation 0, camera value 0.
         CurrentPosition currentPosition = new CurrentPosition(SceneName, 5.7f, 3.162f, 5.5f, 0f, 0);
         ReturnCityPosition returnCityPosition = new ReturnCityPosition(SceneName, 5.7f, 3.162f, 5.5f, 0f);
-        // Here the names match the keys: CP_ gets the current position and RP_ gets the return
-        // record.
         PlayerPrefs.SetString(CPString, JsonConvert.SerializeObject(currentPosition));
         PlayerPrefs.SetString(RPString, JsonConvert.SerializeObject(returnCityPosition));
         PlayerPrefs.SetString("NextScenesName", SceneName);

@@ -38,10 +38,10 @@ public class PortalRange : MonoBehaviour
 
                 List<int[]> abList = JsonConvert.DeserializeObject<List<int[]>>(PlayerPrefs.GetString(BagName));
                 // The count is not checked, so any entry with id 11 is enough, even [11,0].
-                int[] index = abList.Find(FindBagItem);
+                int[] item = abList.Find(FindBagItem);
                
 
-                    if (index == null)
+                    if (item == null)
                     {
 
                     Button_Open_Portal.SetActive(false);
@@ -75,7 +75,7 @@ public class PortalRange : MonoBehaviour
     public bool FindBagItem(int[] Item)
     {
        // Matches on the item id only, the first element of each [id, count] pair.
-       if (Item[0] == (11))
+       if (Item[0] == 11)
             return true;
         return false;
     }

@@ -30,33 +30,31 @@ public class Rain00Wind : MonoBehaviour
         // The scene switch comes 3.7 seconds after the flight starts.
         yield return new WaitForSeconds(3.7f);
         
-        string RP = "";
         string CP = "";
+        string RP = "";
         int currentSpiritIndex = PlayerPrefs.GetInt("CurrentSpiritIndex");
         if (currentSpiritIndex == 0)
         {
-            // RP holds the CP_ key and CP holds the RP_ key. So the current position is stored
-            // under CP_ and the return position under RP_.
-            RP = "CP_Feather";
-            CP = "RP_Feather";
+            CP = "CP_Feather";
+            RP = "RP_Feather";
         }
         else if (currentSpiritIndex == 1)
         {
-            RP = "CP_Snow";
-            CP = "RP_Snow";
+            CP = "CP_Snow";
+            RP = "RP_Snow";
         }
         else if (currentSpiritIndex == 2)
         {
-            RP = "CP_Clover";
-            CP = "RP_Clover";
+            CP = "CP_Clover";
+            RP = "RP_Clover";
 
         }
         UltimateJoystick.GetUltimateJoystick("SpiritMove").UpdatePositioning();
         // Rainforest01 arrival point: position (-5, 0.6, 37.5), rotation 0, camera value 180.
         CurrentPosition currentPosition = new CurrentPosition("Spirits_Assets/Scenes/Maps/Rainforest01/Rainforest01", -5f, 0.6f, 37.5f, 0f, 180);
         ReturnCityPosition returnCityPosition = new ReturnCityPosition("Spirits_Assets/Scenes/Maps/Rainforest01/Rainforest01", -5f, 0.6f, 37.5f, 0f);
-        PlayerPrefs.SetString(RP, JsonConvert.SerializeObject(currentPosition));
-        PlayerPrefs.SetString(CP, JsonConvert.SerializeObject(returnCityPosition));
+        PlayerPrefs.SetString(CP, JsonConvert.SerializeObject(currentPosition));
+        PlayerPrefs.SetString(RP, JsonConvert.SerializeObject(returnCityPosition));
         // The target scene is stored under NextScenesName before the transition scene loads.
         PlayerPrefs.SetString("NextScenesName", "Spirits_Assets/Scenes/Maps/Rainforest01/Rainforest01");
 

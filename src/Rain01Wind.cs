@@ -39,32 +39,31 @@ public class Rain01Wind : MonoBehaviour
 
         yield return new WaitForSeconds(4.1f);
 
-        string RP = "";
         string CP = "";
+        string RP = "";
         int currentSpiritIndex = PlayerPrefs.GetInt("CurrentSpiritIndex");
         if (currentSpiritIndex == 0)
         {
-            // As elsewhere, RP holds the CP_ key and CP holds the RP_ key.
-            RP = "CP_Feather";
-            CP = "RP_Feather";
+            CP = "CP_Feather";
+            RP = "RP_Feather";
         }
         else if (currentSpiritIndex == 1)
         {
-            RP = "CP_Snow";
-            CP = "RP_Snow";
+            CP = "CP_Snow";
+            RP = "RP_Snow";
         }
         else if (currentSpiritIndex == 2)
         {
-            RP = "CP_Clover";
-            CP = "RP_Clover";
+            CP = "CP_Clover";
+            RP = "RP_Clover";
 
         }
         UltimateJoystick.GetUltimateJoystick("SpiritMove").UpdatePositioning();
         // Only the current-position record carries cameraY, and the return record omits it.
         CurrentPosition currentPosition = new CurrentPosition(Delivery_Scene, DC_poX, DC_poY, DC_poZ, DC_roY, cameraY);
         ReturnCityPosition returnCityPosition = new ReturnCityPosition(Delivery_Scene, DC_poX, DC_poY, DC_poZ, DC_roY);
-        PlayerPrefs.SetString(RP, JsonConvert.SerializeObject(currentPosition));
-        PlayerPrefs.SetString(CP, JsonConvert.SerializeObject(returnCityPosition));
+        PlayerPrefs.SetString(CP, JsonConvert.SerializeObject(currentPosition));
+        PlayerPrefs.SetString(RP, JsonConvert.SerializeObject(returnCityPosition));
         PlayerPrefs.SetString("NextScenesName", Delivery_Scene);
 
         SceneManager.LoadScene("Spirits_Assets/Scenes/Common/TransitionScene");

@@ -86,11 +86,11 @@ public class ShowShenLu : MonoBehaviour
             if (PlayerPrefs.HasKey(BagName))
             {
                 List<int[]> abList = JsonConvert.DeserializeObject<List<int[]>>(PlayerPrefs.GetString(BagName));
-                int[] index = abList.Find(FindBagItem);
+                int[] item = abList.Find(FindBagItem);
 
                 // The count must be three or more: [21,3] shows the button, [21,2] does not.
                 // Leaving the trigger never hides it.
-                if (index != null && index[1] >= 3)
+                if (item != null && item[1] >= 3)
                 {
                     btn_Show_Shenlu.gameObject.SetActive(true);
                 }
@@ -100,7 +100,7 @@ public class ShowShenLu : MonoBehaviour
     }
     public bool FindBagItem(int[] Item)
     {
-        if (Item[0] == (21))
+        if (Item[0] == 21)
             return true;
         return false;
     }
