@@ -100,7 +100,7 @@ public class IconBag : MonoBehaviour
 
     public void SetbagPrefabOBJ(GameObject bagPrefab, int bagCount, int i)
     {
-        GameObject IconPlantPrefab = (GameObject)Instantiate(bagPrefab);
+        GameObject IconPlantPrefab = Instantiate(bagPrefab);
         IconPlantPrefab.transform.SetParent(bagPrefabParent.transform);
         // SetParent keeps the world transform by default, which can change local scale under a
         // scaled canvas. This puts it back to 1.

@@ -76,7 +76,7 @@ public class TransitionCure : MonoBehaviour
         else
         {
             // Compared with 0.899 rather than 0.9 so float error cannot stall a held load at 0.9.
-            if (null != mAsyncOperation && !(mAsyncOperation.progress < 0.899))
+            if (mAsyncOperation != null && mAsyncOperation.progress >= 0.899)
             {
                 progress = 100;
                 progressBar.UpdateStatus(mCurProgress, progress);

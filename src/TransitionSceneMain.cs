@@ -93,7 +93,7 @@ public class TransitionSceneMain : MonoBehaviour
         if (mAsyncOperation.progress >= 0.899)
         {   
                 progress = 100;       
-                progressBar.UpdateStatus((float)mCurProgress, (float)progress);
+                progressBar.UpdateStatus(mCurProgress, progress);
                 // The bar gains one step per frame, so activation comes 101 frames after the load
                 // reaches 0.9, about 0.84 s at 120 fps.
                 if(mCurProgress < progress)
